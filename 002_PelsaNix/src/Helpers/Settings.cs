@@ -28,6 +28,8 @@ namespace PelsaNix.Helpers
         private static readonly string PlatformDefault = string.Empty;
         private const string IsVisitorTokenKey = "isvisitor_key";
         private static readonly bool IsVisitorTokenDefault = false;
+        private const string ApiUrlKey = "apiurl_key";
+        private static readonly string ApiUrlDefault = "http://203.0.113.10:8082/api";
 
         /// <summary>
         /// Resolved on every access rather than cached, so each read and write goes to the current
@@ -132,6 +134,20 @@ namespace PelsaNix.Helpers
             set
             {
                 AppSettings.AddOrUpdateValue(IsVisitorTokenKey, value);
+            }
+        }
+        /// <summary>
+        /// Base address of the school's REST API that ApiServices calls.
+        /// </summary>
+        public static string ApiUrl
+        {
+            get
+            {
+                return AppSettings.GetValueOrDefault(ApiUrlKey, ApiUrlDefault);
+            }
+            set
+            {
+                AppSettings.AddOrUpdateValue(ApiUrlKey, value);
             }
         }
     }

@@ -22,7 +22,7 @@ namespace PelsaNix.Servicios
         public List<ContactosModel> Contactos { get; private set; }
         public List<NoticiasModel> Noticias { get; private set; }
         private readonly UserModel _user = new UserModel();
-        private readonly string URL = "http://203.0.113.10:8082/api";
+        private readonly string URL = Settings.ApiUrl;
         #endregion Variable
 
         public ApiServices()
