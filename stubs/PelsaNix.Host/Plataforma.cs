@@ -1,8 +1,10 @@
 // Stand-in for Xamarin.Forms' Android platform, which cannot be had here: it does the
 // platform's part for the shared code with no drawing. Main-thread calls run at once, timers
 // run on the thread pool, the isolated store is a folder, alerts are printed and answered,
-// and the application gets its start and each page that it shows gets its appearing.
+// and the application gets its start and each page that it shows gets its appearing. Like a
+// phone's, its main thread runs what is posted to it one piece at a time.
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Reflection;
 using System.Security.Cryptography;
@@ -19,6 +21,7 @@ namespace PelsaNix.Host
         // MessagingCenter holds its subscribers weakly: this one lives as long as the process.
         static readonly object receptorAlertas = new object();
         static bool iniciada;
+        static readonly HiloPrincipal hiloPrincipal = new HiloPrincipal();
 
         public static void Iniciar()
         {
@@ -45,6 +48,44 @@ namespace PelsaNix.Host
             app.SendStart();
             app.MainPage.SendAppearing();
         }
+
+        /// <summary>
+        /// Runs the work on the main thread, where the awaits in it and in the app come back.
+        /// </summary>
+        public static Task EnHiloPrincipal(Func<Task> trabajo)
+        {
+            var fin = new TaskCompletionSource();
+            hiloPrincipal.Post(async _ =>
+            {
+                try
+                {
+                    await trabajo();
+                    fin.SetResult();
+                }
+                catch (Exception e)
+                {
+                    fin.SetException(e);
+                }
+            }, null);
+            return fin.Task;
+        }
+    }
+
+    class HiloPrincipal : SynchronizationContext
+    {
+        readonly BlockingCollection<Action> cola = new BlockingCollection<Action>();
+
+        public HiloPrincipal()
+        {
+            new Thread(() =>
+            {
+                SetSynchronizationContext(this);
+                foreach (var accion in cola.GetConsumingEnumerable())
+                    accion();
+            }) { IsBackground = true }.Start();
+        }
+
+        public override void Post(SendOrPostCallback d, object state) => cola.Add(() => d(state));
     }
 
     class ServiciosPlataforma : IPlatformServices

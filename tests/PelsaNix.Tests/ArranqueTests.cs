@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using PelsaNix.Paginas;
 using PelsaNix.ViewModels;
 using Xunit;
@@ -8,15 +9,15 @@ namespace PelsaNix.Tests
     public class ArranqueTests
     {
         [Fact]
-        public void ArranqueEnFrioMuestraLoginOMainPageSegunLaSesionGuardada()
+        public Task ArranqueEnFrioMuestraLoginOMainPageSegunLaSesionGuardada() => Entorno.Prueba(() =>
         {
             Assert.IsType<LoginPage>(Entorno.Abrir().MainPage);
 
             Assert.IsType<PrincipalPage>(Entorno.Detalle(Entorno.Abrir(basicAuth: "30111222:clave1")));
-        }
+        });
 
         [Fact]
-        public void VisitanteEntraAlMenuDeVisitante()
+        public Task VisitanteEntraAlMenuDeVisitante() => Entorno.Prueba(() =>
         {
             var app = Entorno.Abrir();
 
@@ -24,6 +25,6 @@ namespace PelsaNix.Tests
 
             Assert.Equal(new[] { "Home", "Noticias", "Contactos" }, Entorno.Menu(app).Select(i => i.Title));
             Assert.Equal("Welcome!", ((PrincipalPageViewModel)Entorno.Detalle(app).BindingContext).Message);
-        }
+        });
     }
 }

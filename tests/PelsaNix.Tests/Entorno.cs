@@ -40,6 +40,17 @@ namespace PelsaNix.Tests
             return app;
         }
 
+        /// <summary>
+        /// Runs a test on the host's main thread, as the platform runs the app.
+        /// </summary>
+        public static Task Prueba(Func<Task> prueba) => Plataforma.EnHiloPrincipal(prueba);
+
+        public static Task Prueba(Action prueba) => Prueba(() =>
+        {
+            prueba();
+            return Task.CompletedTask;
+        });
+
         public static async Task Esperar(Func<bool> condicion)
         {
             for (int i = 0; i < 250 && !condicion(); i++)

@@ -198,7 +198,7 @@ namespace PelsaNix.Servicios
                 Debug.WriteLine("\t\t\t\tERROR {0}", ex.Message);
             }
 
-            return true;
+            return ok;
         }
         public async Task<bool> UpdateLogueadoAsync(string installId)
         {
@@ -218,7 +218,7 @@ namespace PelsaNix.Servicios
                 Debug.WriteLine("\t\t\t\tERROR {0}", ex.Message);
             }
 
-            return true;
+            return ok;
         }
         public async Task<bool> UpdateDeslogueadoAsync(string installId)
         {
@@ -238,7 +238,7 @@ namespace PelsaNix.Servicios
                 Debug.WriteLine("\t\t\t\tERROR {0}", ex.Message);
             }
 
-            return true;
+            return ok;
         }
         public async Task<bool> UpdateNotificacionAsync(int id)
         {
@@ -258,7 +258,7 @@ namespace PelsaNix.Servicios
                 Debug.WriteLine("\t\t\t\tERROR {0}", ex.Message);
             }
 
-            return true;
+            return ok;
         }
         #endregion Metodos
     }

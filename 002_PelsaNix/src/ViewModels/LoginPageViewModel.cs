@@ -64,10 +64,10 @@ namespace PelsaNix.ViewModels
 
             try
             {
-                // A compare with string.Empty only: a null username or password passes this check.
-                if (User.UserName != string.Empty)
+                // A field never typed in is null, and counts as empty.
+                if (!string.IsNullOrEmpty(User.UserName))
                 {
-                    if (User.Password != string.Empty)
+                    if (!string.IsNullOrEmpty(User.Password))
                     {
                         string result = await ServicesManager.LoginAsync(User.UserName, User.Password);
                         // The service reports success with the literal string "ok"; any other

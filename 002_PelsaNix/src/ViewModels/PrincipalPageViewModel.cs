@@ -62,8 +62,8 @@ namespace PelsaNix.ViewModels
             }
             else
             {
-                // ObtenerNombre runs without being awaited, so the welcome text uses the name
-                // stored from an earlier session, or the empty value on the first login.
+                // ObtenerNombre runs without being awaited, so the welcome text starts with the
+                // name stored from an earlier session, and ObtenerNombre sets it again.
                 ObtenerNombre();
                 Message = "Welcome " + Settings.NombreUsuario + "!";
             }
@@ -111,6 +111,7 @@ namespace PelsaNix.ViewModels
 
                     App.User.UserName = username;
                     App.User.Nombre = nombre;
+                    Message = "Welcome " + nombre + "!";
                 }
                 else
                 {
@@ -128,11 +129,15 @@ namespace PelsaNix.ViewModels
         }
 
         /// <summary>
-        /// Clears both flags and the credentials before the login page is shown, so a restart or
-        /// resume also lands on the login page.
+        /// Reports the device logged out, then clears both flags and the credentials before the
+        /// login page is shown, so a restart or resume also lands on the login page.
         /// </summary>
         private async void LogoutAsync()
         {
+            if (Settings.InstallId != string.Empty)
+            {
+                await ServicesManager.UpdateDeslogueadoAsync(Settings.InstallId);
+            }
             Settings.IsLoggedIn = false;
             Settings.IsVisitor = false;
             Settings.BasicAuth = string.Empty;
