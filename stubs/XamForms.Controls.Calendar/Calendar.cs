@@ -28,12 +28,11 @@ namespace XamForms.Controls
 
     public class BackgroundPattern
     {
+        // The pattern's type is only taken.
         public BackgroundPattern(PatternType tipo)
         {
-            Tipo = tipo;
         }
 
-        public PatternType Tipo { get; }
         public List<Pattern> Pattern { get; set; }
     }
 

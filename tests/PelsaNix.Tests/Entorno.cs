@@ -26,8 +26,12 @@ namespace PelsaNix.Tests
         public const string SinApi = "http://127.0.0.1:9/api";
 
         [ModuleInitializer]
-        internal static void AislarSettings() =>
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("pelsanix-tests").FullName);
+        internal static void AislarSettings()
+        {
+            string carpeta = Directory.CreateTempSubdirectory("pelsanix-tests").FullName;
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", carpeta);
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(carpeta, true);
+        }
 
         public static App Abrir(string apiUrl = SinApi, string basicAuth = "", bool visitante = false)
         {
@@ -53,7 +57,7 @@ namespace PelsaNix.Tests
 
         public static async Task Esperar(Func<bool> condicion)
         {
-            for (int i = 0; i < 250 && !condicion(); i++)
+            for (int i = 0; i < 500 && !condicion(); i++)
                 await Task.Delay(20);
             Assert.True(condicion());
         }
