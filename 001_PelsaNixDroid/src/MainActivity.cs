@@ -10,7 +10,7 @@ namespace PelsaNix.Droid
     /// Inicio de la app en el teléfono: inicia Xamarin.Essentials y Xamarin.Forms, registra la
     /// plataforma y la instalación, y carga la app compartida.
     /// </summary>
-    [Activity(Label = "PelsaNix", Icon = "@drawable/logo", Theme = "@style/Theme.AppCompat.Light.DarkActionBar", MainLauncher = true,
+    [Activity(Label = "PelsaNix", Icon = "@drawable/logo", Theme = "@style/Theme.AppCompat.Light.NoActionBar", MainLauncher = true,
         ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation)]
     public class MainActivity : Xamarin.Forms.Platform.Android.FormsAppCompatActivity
     {

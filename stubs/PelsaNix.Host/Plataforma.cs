@@ -1,8 +1,8 @@
 // Stand-in for Xamarin.Forms' Android platform, which cannot be had here: it does the
 // platform's part for the shared code with no drawing. Main-thread calls run at once, timers
 // run on the thread pool, the isolated store is a folder, alerts are printed and answered,
-// and the application gets its start and each page that it shows gets its appearing. Like a
-// phone's, its main thread runs what is posted to it one piece at a time.
+// each page that it shows is platform-enabled and gets its appearing, and the application gets
+// its start. Like a phone's, its main thread runs what is posted to it one piece at a time.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -39,14 +39,37 @@ namespace PelsaNix.Host
         }
 
         /// <summary>
-        /// Loads the application as the platform does: every page added to it appears, then it
-        /// gets its start.
+        /// Loads the application as the platform does: it shows the main page, then the
+        /// application gets its start. Each main page set later and each page added is shown too.
         /// </summary>
         public static void Cargar(Application app)
         {
-            app.DescendantAdded += (s, e) => (e.Element as Page)?.SendAppearing();
+            app.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(Application.MainPage))
+                    Mostrar(app.MainPage);
+            };
+            app.DescendantAdded += (s, e) => Mostrar(e.Element as Page);
+            Mostrar(app.MainPage);
             app.SendStart();
-            app.MainPage.SendAppearing();
+        }
+
+        /// <summary>
+        /// Shows a page as the platform does, with the pages it holds: it is platform-enabled,
+        /// which lets its pending alerts go out, and it gets its appearing.
+        /// </summary>
+        static void Mostrar(Page pagina)
+        {
+            if (pagina == null)
+                return;
+            pagina.IsPlatformEnabled = true;
+            if (pagina is FlyoutPage menu)
+            {
+                Mostrar(menu.Flyout);
+                Mostrar(menu.Detail);
+            }
+            Mostrar((pagina as IPageContainer<Page>)?.CurrentPage);
+            pagina.SendAppearing();
         }
 
         /// <summary>

@@ -70,8 +70,9 @@ namespace PelsaNix.Tests
 
         public static Page Detalle(App app) => ((NavigationPage)Assert.IsType<MainPage>(app.MainPage).Detail).CurrentPage;
 
-        public static List<MainPageMenuItem> Menu(App app) =>
-            ((IEnumerable<MainPageMenuItem>)Elementos(app.MainPage).OfType<ListView>().Single().ItemsSource).ToList();
+        public static ListView ListaDelMenu(App app) => app.MainPage.FindByName<ListView>("MenuItemsListView");
+
+        public static List<MainPageMenuItem> Menu(App app) => ((IEnumerable<MainPageMenuItem>)ListaDelMenu(app).ItemsSource).ToList();
     }
 
     /// <summary>

@@ -7,6 +7,7 @@ using PelsaNix.Models;
 using PelsaNix.Paginas;
 using PelsaNix.ViewModels;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using XamForms.Controls;
 using Xunit;
 
@@ -21,9 +22,8 @@ namespace PelsaNix.Tests
 
         static Page Elegir(App app, string titulo)
         {
-            var lista = Entorno.Elementos(app.MainPage).OfType<ListView>().Single();
             ((MainPage)app.MainPage).IsPresented = true;
-            lista.SelectedItem = Entorno.Menu(app).Single(i => i.Title == titulo);
+            Entorno.ListaDelMenu(app).SelectedItem = Entorno.Menu(app).Single(i => i.Title == titulo);
             return Entorno.Detalle(app);
         }
 
@@ -53,6 +53,24 @@ namespace PelsaNix.Tests
             await Entorno.Esperar(() => app.MainPage is MainPage);
             Assert.Equal(new[] { "Home", "Noticias", "Notificaciones", "Calendario", "Contactos" }, Entorno.Menu(app).Select(i => i.Title));
             await Entorno.Esperar(() => api.Datos.Dispositivos.TryGetValue(Settings.InstallId, out var d) && d.Logueado && d.Platform == Device.Android);
+        });
+
+        [Fact]
+        public Task IniciarSesionSinDireccionDeApiAvisaElErrorDeConexion() => Entorno.Prueba(async () =>
+        {
+            var alertas = new List<string>();
+            var receptor = new object();
+            MessagingCenter.Subscribe<Page, AlertArguments>(receptor, Page.AlertSignalName, (p, alerta) => alertas.Add(alerta.Title));
+            var app = Entorno.Abrir("sin-direccion");
+            var entradas = Entorno.Elementos(app.MainPage).OfType<Entry>().ToList();
+            entradas[0].Text = "30111222";
+            entradas[1].Text = "clave1";
+
+            Entorno.Boton(app.MainPage, "Iniciar Sesión").SendClicked();
+
+            await Entorno.Esperar(() => alertas.Contains("Error de conexión"));
+            Assert.IsType<LoginPage>(app.MainPage);
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(receptor, Page.AlertSignalName);
         });
 
         [Fact]
@@ -91,9 +109,11 @@ namespace PelsaNix.Tests
             foreach (var item in Entorno.Menu(app))
             {
                 var menu = (MainPage)app.MainPage;
+                var primera = Elegir(app, item.Title);
                 var pagina = Elegir(app, item.Title);
 
                 Assert.IsType(item.TargetType, pagina);
+                Assert.NotSame(primera, pagina);
                 Assert.False(menu.IsPresented);
                 if (item.Title != "Home")
                 {

@@ -13,7 +13,7 @@ namespace PelsaNix.Paginas
         }
 
         /// <summary>
-        /// Muestra la página del elemento elegido en el menú y cierra el menú.
+        /// Muestra la página del elemento elegido en el menú y cierra el menú; deja la lista sin selección para que el mismo elemento pueda elegirse otra vez.
         /// </summary>
         void OnItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
@@ -21,6 +21,7 @@ namespace PelsaNix.Paginas
             {
                 Detail = new NavigationPage((Page)Activator.CreateInstance(item.TargetType));
                 IsPresented = false;
+                MenuItemsListView.SelectedItem = null;
             }
         }
     }
