@@ -194,6 +194,24 @@ namespace PelsaNix.Tests
         });
 
         [Fact]
+        public Task CadaSeccionAvisaElErrorDeLaApiYLaAppSigue() => Entorno.Prueba(async () =>
+        {
+            var alertas = new List<string>();
+            var receptor = new object();
+            MessagingCenter.Subscribe<Page, AlertArguments>(receptor, Page.AlertSignalName, (p, alerta) => alertas.Add(alerta.Message));
+            var app = Entorno.Abrir("sin-direccion", Lucia);
+            string error = Assert.Throws<UriFormatException>(() => new Uri("sin-direccion/noticias/")).Message;
+
+            foreach (var seccion in new[] { "Noticias", "Notificaciones", "Calendario", "Contactos" })
+            {
+                alertas.Clear();
+                Elegir(app, seccion);
+                await Entorno.Esperar(() => alertas.Contains(error));
+            }
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(receptor, Page.AlertSignalName);
+        });
+
+        [Fact]
         public Task DormirOReanudarSinSesionMuestraElLogin() => Entorno.Prueba(() =>
         {
             var app = Entorno.Abrir(visitante: true);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -58,9 +59,10 @@ namespace PelsaNix.Paginas
         protected void Calendar_DateClicked(object sender, EventArgs e)
         {
             var date = calendario.SelectedDate;
-            // The "dd/MM/yyyy" format must match how Fecha is stored, because the filter compares
-            // strings; for example 5 March 2024 becomes "05/03/2024".
-            string fecha = date.Value.ToString("dd/MM/yyyy");
+            // The "dd/MM/yyyy" format, with slashes whatever the device's culture, must match how
+            // Fecha is stored, because the filter compares strings; for example 5 March 2024
+            // becomes "05/03/2024".
+            string fecha = date.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
             List<CalendarioModel> calendarios = viewModel.Calendario;
            
             li.Text = fecha;

@@ -19,8 +19,8 @@ namespace PelsaNix.Servicios
         private HttpClient client { get; set; }
         public List<CalendarioModel> Calendario { get; private set; }
         public List<NotificacionesModel> Notificaciones { get; private set; }
-        public List<ContactosModel> Contactos { get; private set; }
-        public List<NoticiasModel> Noticias { get; private set; }
+        public List<ContactosModel> Contactos { get; private set; } = new List<ContactosModel>();
+        public List<NoticiasModel> Noticias { get; private set; } = new List<NoticiasModel>();
         private readonly UserModel _user = new UserModel();
         private readonly string URL = Settings.ApiUrl;
         #endregion Variable

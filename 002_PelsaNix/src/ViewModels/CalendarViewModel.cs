@@ -88,8 +88,8 @@ namespace PelsaNix.ViewModels
         }
 
         /// <summary>
-        /// Async void: exceptions from the split, the service call or date parsing are not observed
-        /// by the caller.
+        /// Async void: a failure of the service call or of date parsing is shown as an alert, since
+        /// the caller cannot catch it.
         /// </summary>
         async void ObtenerCalendario()
         {
@@ -124,28 +124,35 @@ namespace PelsaNix.ViewModels
             };
             dates.Add(Hoy);
 
-            Calendario = await ServicesManager.GetCalendarioAsync(username);
-
-            // Throws if the service returns null, since Count is read without a check.
-            for (var i = 0; i < Calendario.Count; i++)
+            try
             {
-                // Dates must be exactly dd/MM/yyyy, for example "05/03/2021"; any other form makes
-                // ParseExact throw and stops the whole list.
-                SpecialDate specialDate = new SpecialDate(DateTime.ParseExact(Calendario[i].Fecha, "dd/MM/yyyy", CultureInfo.InvariantCulture))
+                Calendario = await ServicesManager.GetCalendarioAsync(username);
+
+                // Throws if the service returns null, since Count is read without a check.
+                for (var i = 0; i < Calendario.Count; i++)
                 {
-                    BackgroundColor = Color.MediumSeaGreen,
-                    TextColor = Color.Black,
-                    FontAttributes = FontAttributes.Bold,
-                    Selectable = true,
-                    BorderColor = Color.MediumSeaGreen
-                };
-                dates.Add(specialDate);
+                    // Dates must be exactly dd/MM/yyyy, for example "05/03/2021"; any other form makes
+                    // ParseExact throw and stops the whole list.
+                    SpecialDate specialDate = new SpecialDate(DateTime.ParseExact(Calendario[i].Fecha, "dd/MM/yyyy", CultureInfo.InvariantCulture))
+                    {
+                        BackgroundColor = Color.MediumSeaGreen,
+                        TextColor = Color.Black,
+                        FontAttributes = FontAttributes.Bold,
+                        Selectable = true,
+                        BorderColor = Color.MediumSeaGreen
+                    };
+                    dates.Add(specialDate);
 
+                }
+
+                // Assigning a new list instance makes SetProperty see a change and raise
+                // PropertyChanged even when the contents are equal.
+                Attendances = new List<SpecialDate>(dates);
             }
-
-            // Assigning a new list instance makes SetProperty see a change and raise
-            // PropertyChanged even when the contents are equal.
-            Attendances = new List<SpecialDate>(dates);
+            catch (Exception ex)
+            {
+                await Application.Current.MainPage.DisplayAlert("Error de conexión", ex.Message, "Ok");
+            }
 
         }
     }

@@ -44,12 +44,18 @@ namespace PelsaNix.ViewModels
         }
 
         /// <summary>
-        /// Async void: a failing request surfaces as an unobserved exception, and Contactos stays
-        /// null.
+        /// Async void: an exception from the request is shown as an alert, and Contactos stays null.
         /// </summary>
         private async void ObtenerContactos()
         {
-            Contactos = await ServicesManager.GetContactosAsync();
+            try
+            {
+                Contactos = await ServicesManager.GetContactosAsync();
+            }
+            catch (System.Exception ex)
+            {
+                await Application.Current.MainPage.DisplayAlert("Error de conexión", ex.Message, "Ok");
+            }
         }
     }
 }

@@ -70,8 +70,7 @@ namespace PelsaNix.ViewModels
         }
 
         /// <summary>
-        /// Rethrowing inside async void crashes through the synchronization context rather than
-        /// reaching the caller.
+        /// Async void: a failure is shown as an alert, since no caller could catch it.
         /// </summary>
         private async void ObtenerNoticias()
         {
@@ -86,7 +85,7 @@ namespace PelsaNix.ViewModels
             }
             catch (Exception ex)
             {
-                throw ex;
+                await Application.Current.MainPage.DisplayAlert("Error de conexión", ex.Message, "Ok");
             }
         }
 

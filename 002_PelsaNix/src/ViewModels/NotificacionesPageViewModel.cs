@@ -68,8 +68,8 @@ namespace PelsaNix.ViewModels
         }
 
         /// <summary>
-        /// Async void: the rethrow is not catchable by RefreshData or the constructor, and an empty
-        /// BasicAuth sends an empty username.
+        /// Async void: a failure is shown as an alert, since RefreshData and the constructor
+        /// cannot catch it; an empty BasicAuth sends an empty username.
         /// </summary>
         private async void ObtenerNotificiaciones()
         {
@@ -84,7 +84,7 @@ namespace PelsaNix.ViewModels
             }
             catch (System.Exception ex)
             {
-                throw ex;
+                await Application.Current.MainPage.DisplayAlert("Error de conexión", ex.Message, "Ok");
             }
         }
 
