@@ -95,10 +95,9 @@ namespace PelsaNix.ViewModels
         {
 
             String user = Settings.BasicAuth;
-            String[] items = new string[2];
             // Settings.BasicAuth is read as "user:password"; only the part before the first colon
             // is used. An empty value gives one item, the empty string.
-            items = user.Split(':');
+            String[] items = user.Split(':');
             string username = items[0];
 
             List<SpecialDate> dates = new List<SpecialDate>();

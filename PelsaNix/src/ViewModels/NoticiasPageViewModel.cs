@@ -76,11 +76,6 @@ namespace PelsaNix.ViewModels
         {
             try
             {
-                String user = Settings.BasicAuth;
-                String[] items = new string[2];
-                items = user.Split(':');
-                string username = items[0];
-
                 Noticias = await ServicesManager.GetNoticiasAsync();
             }
             catch (Exception ex)

@@ -76,8 +76,7 @@ namespace PelsaNix.ViewModels
             try
             {
                 String user = Settings.BasicAuth;
-                String[] items = new string[2];
-                items = user.Split(':');
+                String[] items = user.Split(':');
                 string username = items[0];
 
                 Notificaciones = await ServicesManager.GetNotificacionesAsync(username);

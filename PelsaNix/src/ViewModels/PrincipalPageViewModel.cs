@@ -99,8 +99,7 @@ namespace PelsaNix.ViewModels
                 if (Settings.IsLoggedIn)
                 {
                     String user = Settings.BasicAuth;
-                    String[] items = new string[2];
-                    items = user.Split(':');
+                    String[] items = user.Split(':');
                     string username = items[0];
 
                     var nombre = await ServicesManager.GetNameUsuarioAsync(username);
